@@ -1,0 +1,72 @@
+using UnityEngine;
+using AppodealAds.Unity.Api;
+
+public class AdsManager : MonoBehaviour
+{
+    public static AdsManager Instance;
+
+    public string AppKey;
+    private bool hasShownAds;
+
+    /// <summary>
+    /// Persistent singleton. A duplicate from a reloaded scene destroys itself.
+    /// </summary>
+    private void Awake()
+    {
+        if (!Instance)
+        {
+            Instance = this;
+
+            // Make persistent manager
+            DontDestroyOnLoad(gameObject);
+        }
+        else if (Instance != this)
+        {
+            Destroy(gameObject);
+        }
+    }
+
+    void Start()
+    {
+        Appodeal.initialize(AppKey, 129);
+    }
+
+    /// <summary>
+    /// Shows the first ad of this type as soon as it loads, once per app run, because this object
+    /// persists.
+    /// </summary>
+    void Update()
+    {
+        if (hasShownAds) return;
+        if (Appodeal.isLoaded(1))
+        {
+            ShowInterstitial();
+            hasShownAds = true;
+            Debug.Log("ADS IN START");
+        }
+    }
+
+    public void ShowInterstitial()
+    {
+        if (Appodeal.isLoaded(1))
+        {
+            Appodeal.show(1);
+        }
+    }
+
+    /// <summary>
+    /// Falls back to the other ad type when the first is not loaded. Nothing is shown if neither
+    /// has loaded.
+    /// </summary>
+    public void ShowRewardedVideo()
+    {
+        if (Appodeal.isLoaded(128))
+        {
+            Appodeal.show(128);
+        }
+        else if (Appodeal.isLoaded(1))
+        {
+            Appodeal.show(1);
+        }
+    }
+}
