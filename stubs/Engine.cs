@@ -1,7 +1,7 @@
 // Stand-in for the Unity player loop, which can't be had here. Not Unity's code: the host registers
-// scenes, loads the first and plays frames; each frame runs input, Start, triggers, Update, coroutines
-// and animation ends, then the requested scene load and the due destroys. An exception in a script is
-// printed and the frame goes on, as Unity logs it.
+// scenes, loads the first and plays frames; each frame runs Start, input (as the event system does),
+// triggers, Update, coroutines and animation ends, then the requested scene load and the due
+// destroys. An exception in a script is printed and the frame goes on, as Unity logs it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -51,19 +51,19 @@ namespace UnityEngine
             return template;
         }
 
-        /// <summary>Plays one frame of the given length; input runs first, as the event system does.</summary>
+        /// <summary>Plays one frame of the given length; input runs after Start, as the event system does.</summary>
         public static void Frame(float seconds, Action input = null)
         {
             frameCount++;
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
-            if (input != null) Run(input);
             foreach (var b in Live<MonoBehaviour>().Where(b => !b.started))
                 if (Running(b))
                 {
                     b.started = true;
                     Call(b, "Start");
                 }
+            if (input != null) Run(input);
             Triggers();
             foreach (var b in Live<MonoBehaviour>())
                 if (Running(b) && b.started) Call(b, "Update");
