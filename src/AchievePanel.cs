@@ -46,12 +46,13 @@ public class AchievePanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Index must be below the count last passed to Initialize. Before any Initialize the list is
-    /// empty and this throws.
+    /// Before any Initialize the list is empty and there is no item to mark; Initialize reads the
+    /// reached states from PlayerProfiler when the list is opened.
     /// </summary>
     public void SetAchieveState(int index, bool state)
     {
-        _achieves[index].SetState(state);
+        if (index < _achieves.Count)
+            _achieves[index].SetState(state);
     }
 
     // Destroy all achievement items

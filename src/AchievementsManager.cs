@@ -64,8 +64,7 @@ public class AchievementsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Saves to the profile and updates the panel item. The panel must have been initialized,
-    /// because its item list is empty until then.
+    /// Saves to the profile and updates the panel item, if the list has been opened.
     /// </summary>
     private void SetAchieveState(int achieveIndex, bool state)
     {

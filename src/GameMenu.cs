@@ -301,6 +301,7 @@ public class GameMenu : MonoBehaviour
         StartCoroutine(WaitForEndGame(true));
         this.scores = scores;
         this.progress = progress;
+        LevelsInfo.SetProgress(LevelsInfo.GetCurrentLevel(), progress);
     }
 
     /// <summary>
@@ -322,8 +323,10 @@ public class GameMenu : MonoBehaviour
         {
             scoresLabel.transform.parent.gameObject.SetActive(false);
         }
-        // Uses AdsManager.Instance without a null check, unlike the other ad calls.
-        AdsManager.Instance.ShowInterstitial();
+        if (AdsManager.Instance)
+        {
+            AdsManager.Instance.ShowInterstitial();
+        }
     }
 
     /// <summary>

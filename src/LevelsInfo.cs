@@ -71,9 +71,9 @@ public class LevelsInfo : MonoBehaviour
     {
         LevelsCount = levelsCount;
         HasLevels = hasLevels;
-        if (!onlyOneLvlsScene && LevelsCount > Application.levelCount + 1)
+        if (!onlyOneLvlsScene && LevelsCount > Application.levelCount - 1)
         {
-            Debug.LogError("ERROR: 'LevelsCount > Application.levelCount + 1'");
+            Debug.LogError("ERROR: 'LevelsCount > Application.levelCount - 1'");
             LevelsCount = levelsCount = Application.levelCount - 1;
         }
         OnlyOneLvlsScene = onlyOneLvlsScene;
