@@ -343,6 +343,7 @@ public class GameMenu : MonoBehaviour
         Parcels.Instance.HideItem();
         Stats.Instance.isAction = false;
         gamePanel.SetActive(true);
+        userPanel.SetActive(true);
     }
 
     /// <summary>
