@@ -34,7 +34,7 @@ public class AchievePanel : MonoBehaviour
         gameObject.SetActive(true);
         for (int i = 0; i < achievesCount; i++)
         {
-            var achieveGO = Instantiate(achievePrefab) as GameObject;
+            var achieveGO = Instantiate(achievePrefab);
             var item = achieveGO.transform;
             // Passing false keeps the prefab's local layout values instead of preserving its world
             // position under the UI parent.
