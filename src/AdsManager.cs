@@ -28,7 +28,7 @@ public class AdsManager : MonoBehaviour
 
     void Start()
     {
-        Appodeal.initialize(AppKey, 129);
+        Appodeal.initialize(AppKey, Appodeal.INTERSTITIAL | Appodeal.REWARDED_VIDEO);
     }
 
     /// <summary>
@@ -38,7 +38,7 @@ public class AdsManager : MonoBehaviour
     void Update()
     {
         if (hasShownAds) return;
-        if (Appodeal.isLoaded(1))
+        if (Appodeal.isLoaded(Appodeal.INTERSTITIAL))
         {
             ShowInterstitial();
             hasShownAds = true;
@@ -48,9 +48,9 @@ public class AdsManager : MonoBehaviour
 
     public void ShowInterstitial()
     {
-        if (Appodeal.isLoaded(1))
+        if (Appodeal.isLoaded(Appodeal.INTERSTITIAL))
         {
-            Appodeal.show(1);
+            Appodeal.show(Appodeal.INTERSTITIAL);
         }
     }
 
@@ -60,13 +60,13 @@ public class AdsManager : MonoBehaviour
     /// </summary>
     public void ShowRewardedVideo()
     {
-        if (Appodeal.isLoaded(128))
+        if (Appodeal.isLoaded(Appodeal.REWARDED_VIDEO))
         {
-            Appodeal.show(128);
+            Appodeal.show(Appodeal.REWARDED_VIDEO);
         }
-        else if (Appodeal.isLoaded(1))
+        else if (Appodeal.isLoaded(Appodeal.INTERSTITIAL))
         {
-            Appodeal.show(1);
+            Appodeal.show(Appodeal.INTERSTITIAL);
         }
     }
 }

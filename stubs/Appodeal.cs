@@ -7,6 +7,9 @@ namespace AppodealAds.Unity.Api
 {
     public static class Appodeal
     {
+        public const int INTERSTITIAL = 1;
+        public const int REWARDED_VIDEO = 128;
+
         static int loaded;
 
         public static void initialize(string appKey, int adTypes) => loaded = adTypes;
@@ -14,6 +17,6 @@ namespace AppodealAds.Unity.Api
         public static bool isLoaded(int adTypes) => adTypes != 0 && (loaded & adTypes) == adTypes;
 
         public static void show(int adTypes) =>
-            Console.WriteLine("[ad] " + (adTypes == 1 ? "interstitial" : adTypes == 128 ? "rewarded video" : "ad type " + adTypes));
+            Console.WriteLine("[ad] " + (adTypes == INTERSTITIAL ? "interstitial" : adTypes == REWARDED_VIDEO ? "rewarded video" : "ad type " + adTypes));
     }
 }

@@ -193,7 +193,7 @@ public class RoundTests
 
         // Shown again, the panel starts at its first choice; with no video loaded an interstitial shows.
         Game.Play("key F2", "wait 3");
-        Appodeal.initialize("example-app-key", 1);
+        Appodeal.initialize("example-app-key", Appodeal.INTERSTITIAL);
         Assert.Contains("[ad] interstitial", Game.Play("click Video"));
     }
 
