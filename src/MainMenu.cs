@@ -119,8 +119,8 @@ public class MainMenu : MonoBehaviour
     /// </summary>
     private void Loading()
     {
-        // -1 keeps the screen awake while the menu runs.
-        Screen.sleepTimeout = -1;
+        // Keeps the screen awake while the menu runs.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         // Lets the game keep running when the app loses focus.
         Application.runInBackground = true;
         // Resets time in case the previous scene left it paused at 0.
