@@ -52,7 +52,7 @@ public class Package : MonoBehaviour {
 	/// Ignored once the parcel is done, so a handled parcel cannot reopen its menu. isAction blocks
 	/// further taps and spawning until the action ends.
 	/// </summary>
-	public void DoSomething(){
+	public void OpenActionMenu(){
 		if (done == true)
 			return;
 		choiseOfAction.SetActive (true);

@@ -31,7 +31,7 @@ public class Player : MonoBehaviour {
 		Physics.Raycast (transform.position, ray.direction, out hit, 500, hitMask);
 		if (!hit.collider)
 			return;
-		hit.collider.gameObject.GetComponent<Package> ().DoSomething ();
+		hit.collider.gameObject.GetComponent<Package> ().OpenActionMenu ();
 		// Each picked parcel speeds up the whole game by 0.005. After 100 picks timeScale is 1.5
 		// above its start.
 		Stats.Instance.timeSpeed += 0.005f;
