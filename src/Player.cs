@@ -32,7 +32,7 @@ public class Player : MonoBehaviour {
 		if (!hit.collider)
 			return;
 		hit.collider.gameObject.GetComponent<Package> ().OpenActionMenu ();
-		// Each picked parcel speeds up the whole game by 0.005. After 100 picks timeScale is 1.5
+		// Each picked parcel speeds up the whole game by 0.005. After 100 picks timeScale is 0.5
 		// above its start.
 		Stats.Instance.timeSpeed += 0.005f;
 		Time.timeScale = Stats.Instance.timeSpeed;
