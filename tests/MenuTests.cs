@@ -11,7 +11,7 @@ public class MenuTests
         Assert.Contains("== MainMenu ==\npanels: MainPanel\n", screen);
         Assert.Single(Regex.Matches(screen, @"\[ad\] interstitial"));
         Assert.DoesNotContain("[ad]", Game.Play("wait 1"));
-        Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
+        Assert.Equal(-1, Screen.sleepTimeout);
     }
 
     [Fact]
